@@ -1,0 +1,52 @@
+/*
+ * Startup step that fetches the device's Tapjoy points and then loads the Menu scene. When the
+ * count is non-negative, it stores the points and converts them to lightning first. If no reply
+ * arrives, Update loads Menu once 15 seconds have passed.
+ */
+using System;
+using Boo.Lang.Runtime;
+using Util;
+using Utils;
+
+[Serializable]
+public class FetchPointBackMonoBehaviour : MenuMonoBehaviour
+{
+	public FetchPointBackMonoBehaviour()
+	{
+	}
+	
+	public void Start()
+	{
+		FetchPointBackMonoBehaviour.FetchPointBack(null);
+	}
+
+	public void Update()
+	{
+		// Holds on every frame after 15 s from scene load, so the menu opens even without a points
+		// reply.
+		if ( UnityEngine.Time.timeSinceLevelLoad > 15 )
+		{
+			UtilsModule.puts("time out");
+			UnityEngine.Application.LoadLevel("Menu");
+		}
+	}
+
+	public static void FetchPointBack(CompilerGenerated.jr f)
+	{
+		string local_id;
+		local_id = UnityEngine.SystemInfo.deviceUniqueIdentifier;
+		UtilModule.Log("FetchPointBack: " + local_id);
+		TapjoyUtil.instance.GetTapPoints(new CompilerGenerated.jr(FetchPointBackMonoBehaviour.on_tap_points));
+	}
+	internal static void on_tap_points(int points)
+	{
+		UtilModule.Log("FetchPointBack: " + points);
+		// A negative count skips saving and conversion but still continues to the menu.
+		if ( points >= 0 )
+		{
+			SaveData.tapPoints = points;
+			TapjoyUtil.instance.ConvertAllTapPointsToLightning();
+		}
+		UnityEngine.Application.LoadLevel("Menu");
+	}
+}

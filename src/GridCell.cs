@@ -1,0 +1,15 @@
+/*
+ * Holds one grid cell's data item and its index.
+ */
+using System;
+using UnityEngine;
+
+[Serializable]
+public class GridCell<D> : MenuMonoBehaviour {
+    public D data;
+    public uint index;
+
+    public GridCell() { }
+
+    public override void Initialize() { }
+}

@@ -1,0 +1,20 @@
+/*
+ * On click, passes a fixed localized message to the Share method.
+ */
+using System;
+using Boo.Lang.Runtime;
+
+[Serializable]
+public class Share : MenuMonoBehaviour
+{
+	public Share()
+	{
+	}
+
+	public void OnClick()
+	{
+		Share child;
+		child = this;
+		child.Share(((string)(I18NModule._("Let\'s @playMUJO with me! #mujo"))));
+	}
+}
