@@ -117,7 +117,7 @@ public class BottomUp : MenuMonoBehaviour
 			// through ease_mark_back, while the colour brightens before BlinkFadeBack restores it
 			// and continues the loop.
 			MenuMonoBehaviour.AnimateAndThen(MenuMonoBehaviour.EaseInSine(MenuMonoBehaviour.TweenY(this.owner.mark, 0.25F, 6F)), true, CompilerGenerated.lb.Adapt(new CompilerGenerated.kk(this.owner.ease_mark_back)));
-			MenuMonoBehaviour.AnimateAndThen(MenuMonoBehaviour.EaseInSine(MenuMonoBehaviour.TweenC(((UnityEngine.Component)this.owner).gameObject, 0.25F, MenuMonoBehaviour.Brightness(MenuMonoBehaviour.RGB((uint)(4890791)), (float)38))), true, CompilerGenerated.lb.Adapt(new CompilerGenerated.kk(new BottomUp.BlinkFadeBack(this.owner, this.state).Invoke)));
+			MenuMonoBehaviour.AnimateAndThen(MenuMonoBehaviour.EaseInSine(MenuMonoBehaviour.TweenC(((UnityEngine.Component)this.owner).gameObject, 0.25F, MenuMonoBehaviour.Brightness(MenuMonoBehaviour.RGB((uint)(4890791)), 38))), true, CompilerGenerated.lb.Adapt(new CompilerGenerated.kk(new BottomUp.BlinkFadeBack(this.owner, this.state).Invoke)));
 		}
 	}
 	

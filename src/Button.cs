@@ -19,7 +19,7 @@ public class Button : MenuMonoBehaviour {
         set  { gameObject.collider.enabled = value; }
     }
 
-    public override void OnClick() {
+    public virtual void OnClick() {
         if (se != null) SoundEffector.Play(se);
         if (clickHandler != null) clickHandler();
     }

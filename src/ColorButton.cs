@@ -18,12 +18,12 @@ public class ColorButton : Button {
         colorChangeEnabled = true;
     }
 
-    public override void Awake() {
+    public virtual void Awake() {
         widget = gameObject.GetComponent<UIWidget>();
         AdjustWidgetColor();
     }
 
-    public override void OnPress(bool isPressed) {
+    public virtual void OnPress(bool isPressed) {
         if (colorChangeEnabled) {
             if (isPressed) {
                 EaseOutExpo(TweenC(gameObject, 0.1f, active_color()));
@@ -33,11 +33,11 @@ public class ColorButton : Button {
         }
     }
 
-    public override Color normal_color() {
+    public virtual Color normal_color() {
         return widget_color;
     }
 
-    public override Color active_color() {
+    public virtual Color active_color() {
         return Brightness(normal_color(), activeBrightness);
     }
 

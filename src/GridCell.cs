@@ -11,5 +11,5 @@ public class GridCell<D> : MenuMonoBehaviour {
 
     public GridCell() { }
 
-    public override void Initialize() { }
+    public virtual void Initialize() { }
 }

@@ -32,15 +32,15 @@ public partial class GridLayer<C, D> : MenuMonoBehaviour {
         return index_of(cell_of(data));
     }
 
-    public override float cell_offset {
+    public virtual float cell_offset {
         get { return 0; }
     }
 
-    public override float cell_gap {
+    public virtual float cell_gap {
         get { return 0; }
     }
 
-    public override void setup_cell(C cell, D data) { }
+    public virtual void setup_cell(C cell, D data) { }
 
     public GridCell<D> as_component(GameObject cell) {
         return cell.GetComponent(typeof(GridCell<D>)) as GridCell<D>;
@@ -61,7 +61,7 @@ public partial class GridLayer<C, D> : MenuMonoBehaviour {
     /// <summary>
     /// With an offset of 10 and a gap of 100, index 2 sits at x = 210.
     /// </summary>
-    public override Vector3 cell_position_of(int index) {
+    public virtual Vector3 cell_position_of(int index) {
         return new Vector3(cell_offset + cell_gap * index, 0, 0);
     }
 }

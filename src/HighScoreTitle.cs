@@ -46,7 +46,23 @@ public class HighScoreTitle : MenuMonoBehaviour
 		this.label.text = ((int)this.rank) != ((int)(0)) ? ((string)(I18NModule._("HIGH SCORE (#%0)", new object[]{((string)(RuntimeServices.op_Modulus("{0:#,0}", new long[]{this.rank})))}))) : ((string)(I18NModule._("HIGH SCORE")));
 	}
 	
+	/// <summary>
+	/// Takes the signed-in player's rank on the leaderboard, or 0 when the player has no score
+	/// there.
+	/// </summary>
 	public void load_rank()
 	{
+		HighScoreTitle.needsReload = false;
+		this.rank = 0;
+		UnityEngine.Social.LoadScores("high_score", delegate(UnityEngine.SocialPlatforms.Score[] scores)
+		{
+			foreach (UnityEngine.SocialPlatforms.Score score in scores)
+			{
+				if ( score.userID == UnityEngine.Social.localUser.id )
+				{
+					this.rank = score.rank;
+				}
+			}
+		});
 	}
 }

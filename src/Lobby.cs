@@ -63,7 +63,7 @@ public class Lobby : BaconActor {
                 Player.isTester = true;
                 Player.Save();
 
-                all_users = new List();
+                all_users = new List(GameEnv.master["users"] as List);
                 api.GetMasterTexts("en", delegate(ServerConnection.StatusCode a) {
                     this.update_action(new Action(act_start));
                     UtilsModule.puts(I18N.Text("zeus"));
@@ -271,6 +271,7 @@ public class Lobby : BaconActor {
             if (Player.isLoaded) {
                 top_menu();
                 debug_menu();
+                unit_menu();
             }
             scene_menu();
             lang0_menu();

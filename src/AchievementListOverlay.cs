@@ -1,0 +1,5 @@
+/*
+ * The achievement list. Its content is not part of these scripts.
+ */
+public class AchievementListOverlay : OverlayBase {
+}

@@ -1,0 +1,6 @@
+/*
+ * The store purchase in progress: hasTransaction is set while one is pending.
+ */
+public class InAppPurchase : MenuMonoBehaviour {
+    public bool hasTransaction;
+}

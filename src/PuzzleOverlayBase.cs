@@ -1,0 +1,5 @@
+/*
+ * An overlay of the puzzle screen.
+ */
+public class PuzzleOverlayBase : OverlayBase {
+}

@@ -1,0 +1,5 @@
+/*
+ * The overlay layer of the puzzle screen.
+ */
+public class PuzzleOverlayLayer : OverlayLayer {
+}
