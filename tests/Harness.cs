@@ -3,6 +3,7 @@
  * example's scenes, and a fresh device (no saved data, services at their defaults) for each test.
  */
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.Globalization;
 using System.IO;
@@ -22,11 +23,11 @@ public static class GameServerProcess {
     public static Process Start(int port, int minVersion) {
         Process p = new Process { StartInfo = new ProcessStartInfo(Environment.GetEnvironmentVariable("DOTNET_HOST_PATH") ?? "dotnet", "GameServer.dll " + port + " " + minVersion) { WorkingDirectory = AppContext.BaseDirectory, RedirectStandardOutput = true } };
         ManualResetEventSlim started = new ManualResetEventSlim();
-        p.OutputDataReceived += (s, e) => { lock (log) log.AppendLine(e.Data); started.Set(); };
+        p.OutputDataReceived += (s, e) => { if (e.Data == null) return; lock (log) log.AppendLine(e.Data); started.Set(); };
         p.Start();
         p.BeginOutputReadLine();
-        AppDomain.CurrentDomain.ProcessExit += (s, e) => p.Kill();
-        Assert.True(started.Wait(20000), "the game server did not start");
+        AppDomain.CurrentDomain.ProcessExit += (s, e) => { if (!p.HasExited) p.Kill(); };
+        Assert.True(started.Wait(20000), "the game server did not start on port " + port);
         return p;
     }
 
@@ -89,6 +90,10 @@ public abstract class GameTest {
     protected static string Text(string path) { return Get<UILabel>(path).text; }
     protected static void Click(string path) { Find(path).SendMessage("OnClick"); }
     protected static int Children(string path, string name) { return Find(path).transform.Cast<Transform>().Count(t => t.name == name); }
+
+    /// <summary>The texts of every Bacon label in the scene.</summary>
+    protected static string[] BaconTexts() { return Engine.RootObjects().SelectMany(tree).Select(g => g.GetComponent<BaconText>()).Where(t => t != null).Select(t => t.text).ToArray(); }
+    static IEnumerable<GameObject> tree(GameObject g) { return new[] { g }.Concat(g.transform.Cast<Transform>().SelectMany(t => tree(t.gameObject))); }
 
     protected static string Output(Action action) {
         TextWriter console = Console.Out;
