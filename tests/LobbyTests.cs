@@ -47,8 +47,7 @@ public class LobbyTests : GameTest {
         Lobby();
         Gui("Add Lightning");
         Assert.Equal(10, SaveData.player["lightning"]);
-        Social.localUser.Authenticate(_ => { });
-        Social.ReportProgress("first_win", 100, _ => { });
+        Social.achievements["first_win"] = 100;
         Player.achievements["first_win"] = true;
         Gui("RESET ACHIEV.");
         Assert.Empty((Hash)SaveData.player["achievements"]);

@@ -28,11 +28,6 @@ namespace UnityEngine {
             callback(localUser.authenticated);
         }
 
-        public static void ReportProgress(string id, double progress, Action<bool> callback) {
-            if (localUser.authenticated) achievements[id] = progress;
-            callback(localUser.authenticated);
-        }
-
         /// <summary>The board's scores, best first, each with its rank from 1.</summary>
         public static void LoadScores(string board, Action<SocialPlatforms.Score[]> callback) {
             SocialPlatforms.Score[] ranked = scores.Where(s => s.board == board).OrderByDescending(s => s.value).ToArray();
