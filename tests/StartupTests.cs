@@ -10,24 +10,17 @@ public class StartupTests : GameTest {
         Player.Load();
     }
 
-    [Fact]
-    public void WaitingPointsBecomeLightningAndMenuLoads() {
+    [Theory]
+    [InlineData(false, 25, 0, 0)]
+    [InlineData(true, 0, 25, 3)]
+    public void WaitingPointsBecomeLightningUnlessTheServiceIsOfflineAndMenuLoads(bool offline, int lightning, int left, int saved) {
         Tapjoy.points = 25;
-        Engine.Load("AutoLogin");
-        Engine.Frames(2);
-        Assert.Equal("Menu", Application.loadedLevelName);
-        Assert.Equal((25, 0, 0), (Player.lightning, Tapjoy.points, SaveData.tapPoints));
-    }
-
-    [Fact]
-    public void AnOfflineServiceSavesAndConvertsNothingAndMenuLoads() {
-        Tapjoy.points = 25;
-        Tapjoy.offline = true;
+        Tapjoy.offline = offline;
         SaveData.tapPoints = 3;
         Engine.Load("AutoLogin");
         Engine.Frames(2);
         Assert.Equal("Menu", Application.loadedLevelName);
-        Assert.Equal((0, 25, 3), (Player.lightning, Tapjoy.points, SaveData.tapPoints));
+        Assert.Equal((lightning, left, saved), (Player.lightning, Tapjoy.points, SaveData.tapPoints));
     }
 
     [Fact]
