@@ -239,8 +239,15 @@ namespace UnityEngine {
     /// <summary>Kept as JSON in a file under persistentDataPath, written on every change.</summary>
     public static class PlayerPrefs {
         static string file { get { return Path.Combine(Application.persistentDataPath, "PlayerPrefs.json"); } }
+        static string read_file;
+        static Dictionary<string, string> values;
+        /// <summary>Reads the file once for each persistentDataPath, as the scripts look keys up every frame.</summary>
         static Dictionary<string, string> read() {
-            return File.Exists(file) ? System.Text.Json.JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(file)) : new Dictionary<string, string>();
+            if (read_file != file) {
+                read_file = file;
+                values = File.Exists(file) ? System.Text.Json.JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(file)) : new Dictionary<string, string>();
+            }
+            return values;
         }
         public static string GetString(string key, string defaultValue) { return read().TryGetValue(key, out string v) ? v : defaultValue; }
         public static void SetString(string key, string value) {
@@ -251,7 +258,10 @@ namespace UnityEngine {
         }
         public static int GetInt(string key, int defaultValue) { return int.Parse(GetString(key, defaultValue.ToString())); }
         public static void SetInt(string key, int value) { SetString(key, value.ToString()); }
-        public static void DeleteAll() { if (File.Exists(file)) File.Delete(file); }
+        public static void DeleteAll() {
+            read().Clear();
+            if (File.Exists(file)) File.Delete(file);
+        }
     }
 
     public class Texture : Object { }
