@@ -39,9 +39,8 @@ public static class Scenes {
         Add(header, "MonsterTurn", typeof(UILabel)).transform.localPosition = new Vector3(-291, 0, 0);
         Add(header, "MarkTurn", typeof(UISprite)).transform.localPosition = new Vector3(-291, 0, 0);
         Add(header, "MarkTurnLabel", typeof(UISprite)).transform.localPosition = new Vector3(-100, 0, 0);
-        Add(header, "HighScore", typeof(UILabel));
+        Add(header, "HighScore", typeof(UILabel), typeof(ValueInterpolator), typeof(HighScore));
         Add(header, "MarkNewHighScore", typeof(UISprite));
-        Add(null, "HighScore", typeof(UILabel), typeof(ValueInterpolator), typeof(HighScore));
         Add(null, "HighScoreTitle", typeof(UILabel), typeof(HighScoreTitle));
         Add(null, "OverlayLayer", typeof(OverlayLayer));
         Add(null, "PuzzleOverlayLayer", typeof(PuzzleOverlayLayer));

@@ -103,7 +103,9 @@ public class MenuTests : GameTest {
         Player.highScore = 123456;
         Player.Save();
         Menu();
-        Assert.Equal("123,456", Text("HighScore"));
+        Assert.Equal("123,456", Text("Header/HighScore"));
+        // The mark sits just right of the printed score: -160 + 7 * 12 + 28.
+        Assert.Equal(-48, Find("Header/MarkNewHighScore").transform.localPosition.x);
     }
 
     [Fact]

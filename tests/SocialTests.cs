@@ -61,5 +61,6 @@ public class SocialTests : GameTest {
         Assert.Single(Regex.Matches(shared, "share: "));
         Assert.Contains("share: Let's @playMUJO with me! #mujo http://appstore.com/mujo " + Path.Combine(Application.persistentDataPath, "share_ss.png"), shared);
         Until(() => GameServerProcess.Log().Contains("player status \"share/Let's @playMUJO with me! #mujo\""));
+        Until(() => Player.lightning == 3);
     }
 }

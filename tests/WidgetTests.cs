@@ -13,15 +13,15 @@ public class WidgetTests : GameTest {
         Menu();
         Player.highScore = 1000;
         List<string> shown = new List<string>();
-        for (int i = 0; i < 60; i++) { Engine.Frame(); shown.Add(Text("HighScore")); }
+        for (int i = 0; i < 60; i++) { Engine.Frame(); shown.Add(Text("Header/HighScore")); }
         // Frame 1 sets the target; from frame 2 it steps 3% of 1000 a frame.
         Assert.Equal(new[] { "0", "30", "60" }, shown.Take(3));
         Assert.Equal("1,000", shown.Last());
         Assert.Equal(26, shown.Count(s => s == "1,000"));
-        ValueInterpolator vi = Get<ValueInterpolator>("HighScore");
+        ValueInterpolator vi = Get<ValueInterpolator>("Header/HighScore");
         vi.destinationValue = 5000;
         vi.SyncNow();
-        Assert.Equal("5,000", Text("HighScore"));
+        Assert.Equal("5,000", Text("Header/HighScore"));
     }
 
     [Fact]
