@@ -279,9 +279,7 @@ namespace UnityEngine {
     public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
 
     public class AnimationCurve { }
-}
 
-namespace UnityEngine {
     public class Material {
         public Color color = Color.white;
     }
