@@ -1,7 +1,7 @@
 /*
  * Startup step that fetches the device's Tapjoy points and then loads the Menu scene. When the
  * count is non-negative, it stores the points and converts them to lightning first. If no reply
- * arrives, Update loads Menu once 15 seconds have passed.
+ * arrives, Update loads Menu once 15 seconds have passed, and a later reply loads nothing.
  */
 using System;
 using Boo.Lang.Runtime;
@@ -11,12 +11,15 @@ using Utils;
 [Serializable]
 public class FetchPointBackMonoBehaviour : MenuMonoBehaviour
 {
+	private static bool timed_out;
+
 	public FetchPointBackMonoBehaviour()
 	{
 	}
 	
 	public void Start()
 	{
+		FetchPointBackMonoBehaviour.timed_out = false;
 		FetchPointBackMonoBehaviour.FetchPointBack(null);
 	}
 
@@ -27,6 +30,7 @@ public class FetchPointBackMonoBehaviour : MenuMonoBehaviour
 		if ( UnityEngine.Time.timeSinceLevelLoad > 15 )
 		{
 			UtilsModule.puts("time out");
+			FetchPointBackMonoBehaviour.timed_out = true;
 			UnityEngine.Application.LoadLevel("Menu");
 		}
 	}
@@ -41,12 +45,16 @@ public class FetchPointBackMonoBehaviour : MenuMonoBehaviour
 	internal static void on_tap_points(int points)
 	{
 		UtilModule.Log("FetchPointBack: " + points);
-		// A negative count skips saving and conversion but still continues to the menu.
+		// A negative count skips saving and conversion but still continues to the menu, unless the
+		// time out has already loaded it.
 		if ( points >= 0 )
 		{
 			SaveData.tapPoints = points;
 			TapjoyUtil.instance.ConvertAllTapPointsToLightning();
 		}
-		UnityEngine.Application.LoadLevel("Menu");
+		if ( !FetchPointBackMonoBehaviour.timed_out )
+		{
+			UnityEngine.Application.LoadLevel("Menu");
+		}
 	}
 }

@@ -24,12 +24,16 @@ public class StartupTests : GameTest {
     }
 
     [Fact]
-    public void WithNoReplyMenuLoadsAfterFifteenSeconds() {
+    public void WithNoReplyMenuLoadsAfterFifteenSecondsAndALateReplyLoadsNothing() {
         Tapjoy.silent = true;
         Engine.Load("AutoLogin");
         Seconds(14.9f);
         Assert.Equal("AutoLogin", Application.loadedLevelName);
         Seconds(0.2f);
         Assert.Equal("Menu", Application.loadedLevelName);
+        Engine.Load("Lobby");
+        Tapjoy.pending(25);
+        Engine.Frames(2);
+        Assert.Equal("Lobby", Application.loadedLevelName);
     }
 }
