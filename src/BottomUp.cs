@@ -33,7 +33,7 @@ public class BottomUp : MenuMonoBehaviour
 		state = new BottomUp.BlinkState();
 		state.i = ((int)(0));
 		state.callee = null;
-		state.callee = new CompilerGenerated.jo(new BottomUp.BlinkStep(this, state).Invoke);
+		state.callee = new CompilerGenerated.Callable(new BottomUp.BlinkStep(this, state).Invoke);
 		this.is_blinking = true;
 		state.callee();
 	}
@@ -51,7 +51,7 @@ public class BottomUp : MenuMonoBehaviour
 	internal class BlinkState
 	{
 		internal int i;
-		internal CompilerGenerated.jo callee;
+		internal CompilerGenerated.Callable callee;
 		
 		public BlinkState()
 		{
@@ -95,7 +95,7 @@ public class BottomUp : MenuMonoBehaviour
 		
 		public UITweener Invoke()
 		{
-			return MenuMonoBehaviour.AnimateAndThen(MenuMonoBehaviour.EaseOutSine(MenuMonoBehaviour.TweenC(((UnityEngine.Component)this.owner).gameObject, 0.25F, MenuMonoBehaviour.RGB((uint)(4890791)))), true, new CompilerGenerated.jo(new BottomUp.BlinkRepeat(this.owner, this.state).Invoke));
+			return MenuMonoBehaviour.AnimateAndThen(MenuMonoBehaviour.EaseOutSine(MenuMonoBehaviour.TweenC(((UnityEngine.Component)this.owner).gameObject, 0.25F, MenuMonoBehaviour.RGB((uint)(4890791)))), true, new CompilerGenerated.Callable(new BottomUp.BlinkRepeat(this.owner, this.state).Invoke));
 		}
 	}
 	
@@ -116,8 +116,8 @@ public class BottomUp : MenuMonoBehaviour
 			// Both tweens run together for 0.25 s. The mark rises 6 units and then eases back
 			// through ease_mark_back, while the colour brightens before BlinkFadeBack restores it
 			// and continues the loop.
-			MenuMonoBehaviour.AnimateAndThen(MenuMonoBehaviour.EaseInSine(MenuMonoBehaviour.TweenY(this.owner.mark, 0.25F, 6F)), true, CompilerGenerated.lb.Adapt(new CompilerGenerated.kk(this.owner.ease_mark_back)));
-			MenuMonoBehaviour.AnimateAndThen(MenuMonoBehaviour.EaseInSine(MenuMonoBehaviour.TweenC(((UnityEngine.Component)this.owner).gameObject, 0.25F, MenuMonoBehaviour.Brightness(MenuMonoBehaviour.RGB((uint)(4890791)), 38))), true, CompilerGenerated.lb.Adapt(new CompilerGenerated.kk(new BottomUp.BlinkFadeBack(this.owner, this.state).Invoke)));
+			MenuMonoBehaviour.AnimateAndThen(MenuMonoBehaviour.EaseInSine(MenuMonoBehaviour.TweenY(this.owner.mark, 0.25F, 6F)), true, CompilerGenerated.TweenerCallableAdapter.Adapt(new CompilerGenerated.TweenerCallable(this.owner.ease_mark_back)));
+			MenuMonoBehaviour.AnimateAndThen(MenuMonoBehaviour.EaseInSine(MenuMonoBehaviour.TweenC(((UnityEngine.Component)this.owner).gameObject, 0.25F, MenuMonoBehaviour.Brightness(MenuMonoBehaviour.RGB((uint)(4890791)), 38))), true, CompilerGenerated.TweenerCallableAdapter.Adapt(new CompilerGenerated.TweenerCallable(new BottomUp.BlinkFadeBack(this.owner, this.state).Invoke)));
 		}
 	}
 	

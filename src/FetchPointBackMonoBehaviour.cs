@@ -35,12 +35,12 @@ public class FetchPointBackMonoBehaviour : MenuMonoBehaviour
 		}
 	}
 
-	public static void FetchPointBack(CompilerGenerated.jr f)
+	public static void FetchPointBack(CompilerGenerated.IntCallable f)
 	{
 		string local_id;
 		local_id = UnityEngine.SystemInfo.deviceUniqueIdentifier;
 		UtilModule.Log("FetchPointBack: " + local_id);
-		TapjoyUtil.instance.GetTapPoints(new CompilerGenerated.jr(FetchPointBackMonoBehaviour.on_tap_points));
+		TapjoyUtil.instance.GetTapPoints(new CompilerGenerated.IntCallable(FetchPointBackMonoBehaviour.on_tap_points));
 	}
 	internal static void on_tap_points(int points)
 	{

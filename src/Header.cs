@@ -169,11 +169,11 @@ public class Header : MenuMonoBehaviour
 		this.monster_rotation = MenuMonoBehaviour.RandomAbs((float)(6), (float)(30));
 		// After 0.1 s the monster jumps 80 to 90 units up in 0.15 s. DamageBounceBack then drops
 		// it back over 0.3 s and calls after_damage_bounce.
-		MenuMonoBehaviour.AnimateAndThen(MenuMonoBehaviour.EaseOutBack(MenuMonoBehaviour.Delay(MenuMonoBehaviour.TweenY(this.monster, 0.15F, state.y + UnityEngine.Random.Range(80F, 90F)), 0.1F)), true, CompilerGenerated.lb.Adapt(new CompilerGenerated.kk(new Header.DamageBounceBack(state, this).Invoke)));
+		MenuMonoBehaviour.AnimateAndThen(MenuMonoBehaviour.EaseOutBack(MenuMonoBehaviour.Delay(MenuMonoBehaviour.TweenY(this.monster, 0.15F, state.y + UnityEngine.Random.Range(80F, 90F)), 0.1F)), true, CompilerGenerated.TweenerCallableAdapter.Adapt(new CompilerGenerated.TweenerCallable(new Header.DamageBounceBack(state, this).Invoke)));
 		// At the same time, rotation starts from 0 and tilts to monster_rotation.
 		MenuMonoBehaviour.EaseOutBack(MenuMonoBehaviour.Delay(MenuMonoBehaviour.FromR(MenuMonoBehaviour.TweenR(this.monster, 0.15F, this.monster_rotation), 0), 0.1F));
 		// A quick squash tween plays, then the scale eases back to 1 over 0.15 s.
-		MenuMonoBehaviour.AnimateAndThen(MenuMonoBehaviour.EaseInExpo(MenuMonoBehaviour.TweenS(this.monster, 0.12F, 0.75F, 1.25F)), true, CompilerGenerated.lb.Adapt(new CompilerGenerated.kk(delegate()
+		MenuMonoBehaviour.AnimateAndThen(MenuMonoBehaviour.EaseInExpo(MenuMonoBehaviour.TweenS(this.monster, 0.12F, 0.75F, 1.25F)), true, CompilerGenerated.TweenerCallableAdapter.Adapt(new CompilerGenerated.TweenerCallable(delegate()
 		{
 			return MenuMonoBehaviour.EaseOutExpo(MenuMonoBehaviour.TweenS(this.monster, 0.15F, 1F));
 		})));
@@ -235,9 +235,9 @@ public class Header : MenuMonoBehaviour
 		if ( local_rotation.rotation != 0 )
 		{
 			local_rotation.y = this.monster.transform.localPosition.y;
-			MenuMonoBehaviour.AnimateAndThen(MenuMonoBehaviour.EaseInSine(MenuMonoBehaviour.TweenY(this.monster, 0.2F, local_rotation.y - (float)(5))), true, new CompilerGenerated.jo(new Header.RecoverSettle(local_rotation, this).Invoke));
+			MenuMonoBehaviour.AnimateAndThen(MenuMonoBehaviour.EaseInSine(MenuMonoBehaviour.TweenY(this.monster, 0.2F, local_rotation.y - (float)(5))), true, new CompilerGenerated.Callable(new Header.RecoverSettle(local_rotation, this).Invoke));
 			this.monster_rotation = ((int)(0));
-			MenuMonoBehaviour.AnimateAndThen(MenuMonoBehaviour.EaseInSine(MenuMonoBehaviour.FromR(MenuMonoBehaviour.TweenR(this.monster, 0.2F, local_rotation.rotation / -3F), local_rotation.rotation)), true, CompilerGenerated.lb.Adapt(new CompilerGenerated.kk(new Header.RecoverRotation(local_rotation, this).Invoke)));
+			MenuMonoBehaviour.AnimateAndThen(MenuMonoBehaviour.EaseInSine(MenuMonoBehaviour.FromR(MenuMonoBehaviour.TweenR(this.monster, 0.2F, local_rotation.rotation / -3F), local_rotation.rotation)), true, CompilerGenerated.TweenerCallableAdapter.Adapt(new CompilerGenerated.TweenerCallable(new Header.RecoverRotation(local_rotation, this).Invoke)));
 		}
 		else
 		{
@@ -293,9 +293,9 @@ public class Header : MenuMonoBehaviour
 		// over 0.4 s and is hidden again.
 		MenuMonoBehaviour.SetWidgetActive(this.mark_new_high_score, true);
 		MenuMonoBehaviour.Animate(MenuMonoBehaviour.TweenA(this.mark_new_high_score, 0.1F, 1F), false);
-		MenuMonoBehaviour.AnimateAndThen(MenuMonoBehaviour.EaseOutBack(MenuMonoBehaviour.FromS(MenuMonoBehaviour.TweenS(this.mark_new_high_score, 0.2F, 1F), 0)), true, CompilerGenerated.lb.Adapt(new CompilerGenerated.kk(delegate()
+		MenuMonoBehaviour.AnimateAndThen(MenuMonoBehaviour.EaseOutBack(MenuMonoBehaviour.FromS(MenuMonoBehaviour.TweenS(this.mark_new_high_score, 0.2F, 1F), 0)), true, CompilerGenerated.TweenerCallableAdapter.Adapt(new CompilerGenerated.TweenerCallable(delegate()
 		{
-			return MenuMonoBehaviour.AnimateAndThen(MenuMonoBehaviour.EaseOutSine(MenuMonoBehaviour.Delay(MenuMonoBehaviour.TweenA(this.mark_new_high_score, 0.4F, 0), 2F)), true, new CompilerGenerated.jo(delegate()
+			return MenuMonoBehaviour.AnimateAndThen(MenuMonoBehaviour.EaseOutSine(MenuMonoBehaviour.Delay(MenuMonoBehaviour.TweenA(this.mark_new_high_score, 0.4F, 0), 2F)), true, new CompilerGenerated.Callable(delegate()
 			{
 				MenuMonoBehaviour.SetWidgetActive(this.mark_new_high_score, false);
 			}));
@@ -324,7 +324,7 @@ public class Header : MenuMonoBehaviour
 			rand_y = MenuMonoBehaviour.RandomAbs((float)(10), (float)(20));
 			// Moves to half the x offset at a shifted height over 0.25 s. WalkBack then lands it
 			// at 139 + dx, -49, which makes a small hop around the home position (139, -49).
-			MenuMonoBehaviour.AnimateAndThen(MenuMonoBehaviour.EaseInSine(MenuMonoBehaviour.TweenP(this.monster, 0.25F, (float)(139) + state.dx / 2, (float)(-49) + rand_y)), true, CompilerGenerated.lb.Adapt(new CompilerGenerated.kk(new Header.WalkBack(state, this).Invoke)));
+			MenuMonoBehaviour.AnimateAndThen(MenuMonoBehaviour.EaseInSine(MenuMonoBehaviour.TweenP(this.monster, 0.25F, (float)(139) + state.dx / 2, (float)(-49) + rand_y)), true, CompilerGenerated.TweenerCallableAdapter.Adapt(new CompilerGenerated.TweenerCallable(new Header.WalkBack(state, this).Invoke)));
 		}
 		_this.start_random_walk();
 	}
@@ -367,15 +367,15 @@ public class Header : MenuMonoBehaviour
 			if ( this.monster_turn_visible )
 			{
 				this.monster_turn_visible = false;
-				MenuMonoBehaviour.AnimateAndThen(MenuMonoBehaviour.EaseInCubic(MenuMonoBehaviour.FromX(MenuMonoBehaviour.TweenX(this.monster_turn, 0.3F, (float)(-451)), (float)(-291))), animated, new CompilerGenerated.jo(delegate()
+				MenuMonoBehaviour.AnimateAndThen(MenuMonoBehaviour.EaseInCubic(MenuMonoBehaviour.FromX(MenuMonoBehaviour.TweenX(this.monster_turn, 0.3F, (float)(-451)), (float)(-291))), animated, new CompilerGenerated.Callable(delegate()
 				{
 					MenuMonoBehaviour.SetWidgetActive(this.monster_turn, false);
 				}));
-				MenuMonoBehaviour.AnimateAndThen(MenuMonoBehaviour.EaseInCubic(MenuMonoBehaviour.FromX(MenuMonoBehaviour.TweenX(this.mark_monster_turn, 0.3F, (float)(-451)), (float)(-291))), animated, new CompilerGenerated.jo(delegate()
+				MenuMonoBehaviour.AnimateAndThen(MenuMonoBehaviour.EaseInCubic(MenuMonoBehaviour.FromX(MenuMonoBehaviour.TweenX(this.mark_monster_turn, 0.3F, (float)(-451)), (float)(-291))), animated, new CompilerGenerated.Callable(delegate()
 				{
 					MenuMonoBehaviour.SetWidgetActive(this.mark_monster_turn, false);
 				}));
-				MenuMonoBehaviour.AnimateAndThen(MenuMonoBehaviour.EaseInCubic(MenuMonoBehaviour.Delay(MenuMonoBehaviour.FromX(MenuMonoBehaviour.TweenX(this.mark_monster_turn_label, 0.3F, (float)(-260)), (float)(-100)), 0.1F)), animated, new CompilerGenerated.jo(delegate()
+				MenuMonoBehaviour.AnimateAndThen(MenuMonoBehaviour.EaseInCubic(MenuMonoBehaviour.Delay(MenuMonoBehaviour.FromX(MenuMonoBehaviour.TweenX(this.mark_monster_turn_label, 0.3F, (float)(-260)), (float)(-100)), 0.1F)), animated, new CompilerGenerated.Callable(delegate()
 				{
 					MenuMonoBehaviour.SetWidgetActive(this.mark_monster_turn_label, false);
 				}));
@@ -453,7 +453,7 @@ public class Header : MenuMonoBehaviour
 		
 		public UITweener Invoke()
 		{
-			return MenuMonoBehaviour.AnimateAndThen(MenuMonoBehaviour.EaseOutSine(MenuMonoBehaviour.Delay(MenuMonoBehaviour.TweenY(this.owner.monster, 0.3F, this.state.y), 0.1F)), true, new CompilerGenerated.jo(this.owner.after_damage_bounce));
+			return MenuMonoBehaviour.AnimateAndThen(MenuMonoBehaviour.EaseOutSine(MenuMonoBehaviour.Delay(MenuMonoBehaviour.TweenY(this.owner.monster, 0.3F, this.state.y), 0.1F)), true, new CompilerGenerated.Callable(this.owner.after_damage_bounce));
 		}
 	}
 	

@@ -49,8 +49,8 @@ public class Menu : MenuMonoBehaviour
 	public void Start()
 	{
 		this.unit_layer_component = this.unit_layer.GetComponent<UnitLayer>();
-		this.unit_layer_component.unitInfoClickHandler = new CompilerGenerated.kc(this.unit_info_click_handler);
-		this.unit_layer_component.unitSkillClickHandler = new CompilerGenerated.kc(this.unit_skill_click_handler);
+		this.unit_layer_component.unitInfoClickHandler = new CompilerGenerated.UnitCallable(this.unit_info_click_handler);
+		this.unit_layer_component.unitSkillClickHandler = new CompilerGenerated.UnitCallable(this.unit_skill_click_handler);
 		// Puzzle status is initialised for the current stage before the controller is created.
 		PuzzleStatus.Init(Player.stage, ((int)(0)));
 		PuzzleController.Create("collect", ((int)(0)), ((int)(789)), ((int)(640)), ((int)(562)));
@@ -90,12 +90,12 @@ public class Menu : MenuMonoBehaviour
 			// Converts the cell image's world position into this menu's local space and lifts it
 			// 72 units, giving the overlay its starting point.
 			first_position = this.transform.InverseTransformPoint(first_position) + new UnityEngine.Vector3((float)(0), (float)(72), (float)(0));
-			o = MenuMonoBehaviour.PresentPuzzleOverlay<PuzzleUnitDetailOverlay>(CompilerGenerated.ld.Adapt(new CompilerGenerated.lc(delegate(PuzzleUnitDetailOverlay overlay)
+			o = MenuMonoBehaviour.PresentPuzzleOverlay<PuzzleUnitDetailOverlay>(CompilerGenerated.OverlaySetupCallableAdapter.Adapt(new CompilerGenerated.OverlaySetupCallable(delegate(PuzzleUnitDetailOverlay overlay)
 			{
 				return overlay.Unit(u).Index(position).Master(u.master).FirstPosition(first_position);
 			})));
 			// When the overlay removes the unit, the layer is told which slot to clear.
-			o.removeHandler = new CompilerGenerated.ka(this.unit_remove_handler);
+			o.removeHandler = new CompilerGenerated.OverlayCallable(this.unit_remove_handler);
 		}
 	}
 	
@@ -108,7 +108,7 @@ public class Menu : MenuMonoBehaviour
 	{
 		if ( u != null )
 		{
-			CompilerGenerated.jo handler;
+			CompilerGenerated.Callable handler;
 			// Lets the skill menu open the same detail overlay for this unit and slot.
 			handler = delegate()
 			{

@@ -9,7 +9,7 @@ public class PuzzleUnitDetailOverlay : PuzzleOverlayBase {
     public int index;
     public MasterUnit master;
     public Vector3 firstPosition;
-    public CompilerGenerated.ka removeHandler;
+    public CompilerGenerated.OverlayCallable removeHandler;
 
     public PuzzleUnitDetailOverlay Unit(Unit u) { unit = u; return this; }
     public PuzzleUnitDetailOverlay Index(int i) { index = i; return this; }

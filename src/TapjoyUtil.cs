@@ -5,7 +5,7 @@
 public class TapjoyUtil {
     public static TapjoyUtil instance = new TapjoyUtil();
 
-    public void GetTapPoints(CompilerGenerated.jr handler) { Tapjoy.GetTapPoints(handler.Invoke); }
+    public void GetTapPoints(CompilerGenerated.IntCallable handler) { Tapjoy.GetTapPoints(handler.Invoke); }
 
     public void ConvertAllTapPointsToLightning() {
         int points = SaveData.tapPoints;

@@ -5,8 +5,8 @@
 using UnityEngine;
 
 public class UnitLayer : GridLayer<UnitCell, Unit> {
-    public CompilerGenerated.kc unitInfoClickHandler;
-    public CompilerGenerated.kc unitSkillClickHandler;
+    public CompilerGenerated.UnitCallable unitInfoClickHandler;
+    public CompilerGenerated.UnitCallable unitSkillClickHandler;
 
     public override float cell_offset {
         get { return -240; }

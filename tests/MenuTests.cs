@@ -190,7 +190,7 @@ public class MenuTests : GameTest {
         layer.cellAt(1).SendMessage("OnClick");
         Hash e = PuzzleEvent.Shift();
         Assert.Equal(("SkillMenu", "zeus", 1, 5), ((string)e["name"], ((Unit)e["unit"]).name, (int)e["slot"], (int)e["lightning"]));
-        ((CompilerGenerated.jo)e["info"])();
+        ((CompilerGenerated.Callable)e["info"])();
         Assert.Equal(1, Get<PuzzleUnitDetailOverlay>("PuzzleOverlayLayer/PuzzleUnitDetailOverlay").index);
         layer.cellAt(2).SendMessage("OnClick");
         layer.cellAt(2).GetChild("UnitImage").SendMessage("OnClick");
