@@ -31,8 +31,7 @@ public class BottomUp : MenuMonoBehaviour
 		// refers to this same instance.
 		BottomUp.BlinkState state;
 		state = new BottomUp.BlinkState();
-		state.i = ((int)(0));
-		state.callee = null;
+		state.i = 0;
 		state.callee = new CompilerGenerated.Callable(new BottomUp.BlinkStep(this, state).Invoke);
 		this.is_blinking = true;
 		state.callee();
@@ -74,7 +73,7 @@ public class BottomUp : MenuMonoBehaviour
 		{
 			// The counter starts at 0 and is incremented after each cycle, so the step runs five
 			// times (i = 1 to 5) unless is_blinking turns false first.
-			if ((this.state.i = checked((int)(this.state.i + 1))) < ((int)(5)) && this.owner.is_blinking)
+			if (++this.state.i < 5 && this.owner.is_blinking)
 			{
 				this.state.callee();
 			}
@@ -95,7 +94,7 @@ public class BottomUp : MenuMonoBehaviour
 		
 		public UITweener Invoke()
 		{
-			return MenuMonoBehaviour.AnimateAndThen(MenuMonoBehaviour.EaseOutSine(MenuMonoBehaviour.TweenC(((UnityEngine.Component)this.owner).gameObject, 0.25F, MenuMonoBehaviour.RGB((uint)(4890791)))), true, new CompilerGenerated.Callable(new BottomUp.BlinkRepeat(this.owner, this.state).Invoke));
+			return MenuMonoBehaviour.AnimateAndThen(MenuMonoBehaviour.EaseOutSine(MenuMonoBehaviour.TweenC(this.owner.gameObject, 0.25F, MenuMonoBehaviour.RGB(0x4AA0A7))), true, new CompilerGenerated.Callable(new BottomUp.BlinkRepeat(this.owner, this.state).Invoke));
 		}
 	}
 	
@@ -117,12 +116,12 @@ public class BottomUp : MenuMonoBehaviour
 			// through ease_mark_back, while the colour brightens before BlinkFadeBack restores it
 			// and continues the loop.
 			MenuMonoBehaviour.AnimateAndThen(MenuMonoBehaviour.EaseInSine(MenuMonoBehaviour.TweenY(this.owner.mark, 0.25F, 6F)), true, CompilerGenerated.TweenerCallableAdapter.Adapt(new CompilerGenerated.TweenerCallable(this.owner.ease_mark_back)));
-			MenuMonoBehaviour.AnimateAndThen(MenuMonoBehaviour.EaseInSine(MenuMonoBehaviour.TweenC(((UnityEngine.Component)this.owner).gameObject, 0.25F, MenuMonoBehaviour.Brightness(MenuMonoBehaviour.RGB((uint)(4890791)), 38))), true, CompilerGenerated.TweenerCallableAdapter.Adapt(new CompilerGenerated.TweenerCallable(new BottomUp.BlinkFadeBack(this.owner, this.state).Invoke)));
+			MenuMonoBehaviour.AnimateAndThen(MenuMonoBehaviour.EaseInSine(MenuMonoBehaviour.TweenC(this.owner.gameObject, 0.25F, MenuMonoBehaviour.Brightness(MenuMonoBehaviour.RGB(0x4AA0A7), 38))), true, CompilerGenerated.TweenerCallableAdapter.Adapt(new CompilerGenerated.TweenerCallable(new BottomUp.BlinkFadeBack(this.owner, this.state).Invoke)));
 		}
 	}
 	
 	internal UITweener ease_mark_back()
 	{
-		return MenuMonoBehaviour.EaseOutSine(MenuMonoBehaviour.TweenY(this.mark, 0.25F, (float)(0)));
+		return MenuMonoBehaviour.EaseOutSine(MenuMonoBehaviour.TweenY(this.mark, 0.25F, 0));
 	}
 }

@@ -14,11 +14,9 @@ public class BottomUpMeter : MenuMonoBehaviour
 
 	public void Update()
 	{
-		float scale;
 		UnityEngine.Vector3 local_scale;
-		scale = GameParam.bottomUpTimeScale;
 		local_scale = this.transform.localScale;
-		local_scale.x = scale;
+		local_scale.x = GameParam.bottomUpTimeScale;
 		this.transform.localScale = local_scale;
 	}
 }

@@ -94,7 +94,7 @@ public class Header : MenuMonoBehaviour
 		this.stage_number_label = this.stage_number.GetComponent<UILabel>();
 		this.monster_life = _this.GetChild("MonsterLife");
 		this.monster_life_label = this.monster_life.GetComponent<UILabel>();
-		this.value_interpolator = ((UnityEngine.Component)this).GetComponent<ValueInterpolator>();
+		this.value_interpolator = this.GetComponent<ValueInterpolator>();
 		this.monster_turn = _this.GetChild("MonsterTurn");
 		this.monster_turn_label = this.monster_turn.GetComponent<UILabel>();
 		this.mark_monster_turn = _this.GetChild("MarkTurn");
@@ -113,7 +113,7 @@ public class Header : MenuMonoBehaviour
 		// Order matters. The label shows 0 first, update_display sets the interpolator target to
 		// the monster's life, and SyncNow jumps straight to it, so the first value does not count
 		// up from 0.
-		_this.OnUpdateValue((long)0);
+		_this.OnUpdateValue(0);
 		_this.update_display(false);
 		_this.Update();
 		this.value_interpolator.SyncNow();
@@ -124,7 +124,7 @@ public class Header : MenuMonoBehaviour
 	public void OnUpdateValue(long val)
 	{
 		// Formats with thousands separators, e.g. 1234567 shows as 1,234,567.
-		this.monster_life_label.text = ((string)(RuntimeServices.op_Modulus("{0:#,0}", new long[]{val})));
+		this.monster_life_label.text = RuntimeServices.op_Modulus("{0:#,0}", new long[]{val});
 	}
 
 	public void Update()
@@ -133,13 +133,11 @@ public class Header : MenuMonoBehaviour
 		{
 			this.monster_turn_label.text = "" + Player.monster.turn;
 		}
-		float new_x;
 		// Places the mark just right of the printed score at label x minus 160, plus the text
 		// width, plus 28. For example, x 0 and width 100 give -32.
-		new_x = this.high_score.transform.localPosition.x - (float)(160) + this.high_score_label.printedSize.x + (float)(4) + (float)(24);
 		UnityEngine.Vector3 local_position;
 		local_position = this.mark_new_high_score.transform.localPosition;
-		local_position.x = new_x;
+		local_position.x = this.high_score.transform.localPosition.x - 160 + this.high_score_label.printedSize.x + 4 + 24;
 		this.mark_new_high_score.transform.localPosition = local_position;
 	}
 	
@@ -147,7 +145,7 @@ public class Header : MenuMonoBehaviour
 	{
 		get
 		{
-			return ((UnityEngine.Transform)this.monster.transform).TransformPoint(UnityEngine.Vector3.zero);	
+			return this.monster.transform.TransformPoint(UnityEngine.Vector3.zero);	
 		}
 	}
 	
@@ -163,10 +161,10 @@ public class Header : MenuMonoBehaviour
 		_this.update_monster_hp(this.damagedHp);
 		// After 0.2 s, the life label fades over 0.8 s from the hit colour to the end colour that
 		// MonsterHeal also uses.
-		MenuMonoBehaviour.EaseOutSine(MenuMonoBehaviour.Delay(MenuMonoBehaviour.FromC(MenuMonoBehaviour.TweenC(this.monster_life, 0.8F, MenuMonoBehaviour.RGB((uint)(208725))), MenuMonoBehaviour.RGB((uint)(15356498))), 0.2F));
+		MenuMonoBehaviour.EaseOutSine(MenuMonoBehaviour.Delay(MenuMonoBehaviour.FromC(MenuMonoBehaviour.TweenC(this.monster_life, 0.8F, MenuMonoBehaviour.RGB(0x032F55)), MenuMonoBehaviour.RGB(0xEA5252)), 0.2F));
 		// The resting height is kept so that DamageBounceBack can return the monster to it.
 		state.y = this.monster.transform.localPosition.y;
-		this.monster_rotation = MenuMonoBehaviour.RandomAbs((float)(6), (float)(30));
+		this.monster_rotation = MenuMonoBehaviour.RandomAbs(6, 30);
 		// After 0.1 s the monster jumps 80 to 90 units up in 0.15 s. DamageBounceBack then drops
 		// it back over 0.3 s and calls after_damage_bounce.
 		MenuMonoBehaviour.AnimateAndThen(MenuMonoBehaviour.EaseOutBack(MenuMonoBehaviour.Delay(MenuMonoBehaviour.TweenY(this.monster, 0.15F, state.y + UnityEngine.Random.Range(80F, 90F)), 0.1F)), true, CompilerGenerated.TweenerCallableAdapter.Adapt(new CompilerGenerated.TweenerCallable(new Header.DamageBounceBack(state, this).Invoke)));
@@ -190,7 +188,7 @@ public class Header : MenuMonoBehaviour
 		this.is_stable = false;
 		// A heal targets the monster's current life rather than damagedHp.
 		_this.update_monster_hp();
-		MenuMonoBehaviour.EaseOutSine(MenuMonoBehaviour.Delay(MenuMonoBehaviour.FromC(MenuMonoBehaviour.TweenC(this.monster_life, 0.8F, MenuMonoBehaviour.RGB((uint)(208725))), MenuMonoBehaviour.RGB((uint)(3377620))), 0.2F));
+		MenuMonoBehaviour.EaseOutSine(MenuMonoBehaviour.Delay(MenuMonoBehaviour.FromC(MenuMonoBehaviour.TweenC(this.monster_life, 0.8F, MenuMonoBehaviour.RGB(0x032F55)), MenuMonoBehaviour.RGB(0x3389D4)), 0.2F));
 		// Undoes any tilt left by an earlier hit.
 		_this.recover();
 		base_position = this.monster.transform.localPosition;
@@ -207,11 +205,11 @@ public class Header : MenuMonoBehaviour
 			UnityEngine.GameObject go;
 			// Angles from 0 to pi keep the sine non-negative, so particles fill a half-disc of
 			// radius 150 above a point 40 units below the monster.
-			theta = UnityEngine.Random.Range((float)(0), (float)(3.1415927));
-			len = UnityEngine.Random.Range((float)(0), (float)(150));
+			theta = UnityEngine.Random.Range(0F, UnityEngine.Mathf.PI);
+			len = UnityEngine.Random.Range(0F, 150F);
 			dx = len * UnityEngine.Mathf.Cos(theta);
 			dy = len * UnityEngine.Mathf.Sin(theta);
-			position = base_position + new UnityEngine.Vector3(dx, (float)(-40) + dy, (float)(0));
+			position = base_position + new UnityEngine.Vector3(dx, -40 + dy, 0);
 			go = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(this.heal_particle_prefab);
 			// Parented to the header, so the offset is in the header's local space.
 			go.transform.parent = this.transform;
@@ -235,8 +233,8 @@ public class Header : MenuMonoBehaviour
 		if ( local_rotation.rotation != 0 )
 		{
 			local_rotation.y = this.monster.transform.localPosition.y;
-			MenuMonoBehaviour.AnimateAndThen(MenuMonoBehaviour.EaseInSine(MenuMonoBehaviour.TweenY(this.monster, 0.2F, local_rotation.y - (float)(5))), true, new CompilerGenerated.Callable(new Header.RecoverSettle(local_rotation, this).Invoke));
-			this.monster_rotation = ((int)(0));
+			MenuMonoBehaviour.AnimateAndThen(MenuMonoBehaviour.EaseInSine(MenuMonoBehaviour.TweenY(this.monster, 0.2F, local_rotation.y - 5)), true, new CompilerGenerated.Callable(new Header.RecoverSettle(local_rotation, this).Invoke));
+			this.monster_rotation = 0;
 			MenuMonoBehaviour.AnimateAndThen(MenuMonoBehaviour.EaseInSine(MenuMonoBehaviour.FromR(MenuMonoBehaviour.TweenR(this.monster, 0.2F, local_rotation.rotation / -3F), local_rotation.rotation)), true, CompilerGenerated.TweenerCallableAdapter.Adapt(new CompilerGenerated.TweenerCallable(new Header.RecoverRotation(local_rotation, this).Invoke)));
 		}
 		else
@@ -272,7 +270,7 @@ public class Header : MenuMonoBehaviour
 			// Resets scale and rotation left over from earlier hits.
 			this.monster.transform.localScale = UnityEngine.Vector3.one;
 			this.monster.transform.localRotation = UnityEngine.Quaternion.identity;
-			MenuMonoBehaviour.EaseOutCubic(MenuMonoBehaviour.FromX(MenuMonoBehaviour.TweenX(this.monster, 0.5F, (float)(139)), (float)(459)));
+			MenuMonoBehaviour.EaseOutCubic(MenuMonoBehaviour.FromX(MenuMonoBehaviour.TweenX(this.monster, 0.5F, 139), 459));
 			SoundEffector.Play("e_appear");
 			this.Invoke("after_new_monster_encountered", 0.4F);
 		}
@@ -315,16 +313,16 @@ public class Header : MenuMonoBehaviour
 		float rand_y;
 		Header.WalkState state;
 		_this = this;
-		rand_y = (float)(0);
+		rand_y = 0;
 		state = new Header.WalkState();
 		// When the monster is not stable, this round is skipped but the loop is still rescheduled.
 		if ( this.is_stable )
 		{
-			state.dx = MenuMonoBehaviour.RandomAbs((float)(0), (float)(80));
-			rand_y = MenuMonoBehaviour.RandomAbs((float)(10), (float)(20));
+			state.dx = MenuMonoBehaviour.RandomAbs(0, 80);
+			rand_y = MenuMonoBehaviour.RandomAbs(10, 20);
 			// Moves to half the x offset at a shifted height over 0.25 s. WalkBack then lands it
 			// at 139 + dx, -49, which makes a small hop around the home position (139, -49).
-			MenuMonoBehaviour.AnimateAndThen(MenuMonoBehaviour.EaseInSine(MenuMonoBehaviour.TweenP(this.monster, 0.25F, (float)(139) + state.dx / 2, (float)(-49) + rand_y)), true, CompilerGenerated.TweenerCallableAdapter.Adapt(new CompilerGenerated.TweenerCallable(new Header.WalkBack(state, this).Invoke)));
+			MenuMonoBehaviour.AnimateAndThen(MenuMonoBehaviour.EaseInSine(MenuMonoBehaviour.TweenP(this.monster, 0.25F, 139 + state.dx / 2, -49 + rand_y)), true, CompilerGenerated.TweenerCallableAdapter.Adapt(new CompilerGenerated.TweenerCallable(new Header.WalkBack(state, this).Invoke)));
 		}
 		_this.start_random_walk();
 	}
@@ -336,20 +334,20 @@ public class Header : MenuMonoBehaviour
 		_this = this;
 		m = Player.monster;
 		// Stage 0 and below show the opening title instead of a stage number and monster name.
-		if ( Player.stage > ((int)(0)) )
+		if ( Player.stage > 0 )
 		{
-			this.stage_number_label.text = ((string)(I18NModule._("Stage %0 : %1", new object[]{"" + Player.stage, "" + m.localizedName})));
+			this.stage_number_label.text = I18NModule._("Stage %0 : %1", new object[]{"" + Player.stage, "" + m.localizedName});
 		}
 		else
 		{
-			this.stage_number_label.text = ((string)(I18NModule._("The Beginning of Adventure")));
+			this.stage_number_label.text = I18NModule._("The Beginning of Adventure");
 		}
 		_this.update_monster_hp();
 		_this.update_monster_sprite(m);
 		// A positive maxTurn shows the turn counter and its marks, sliding them in from x -451 to
 		// -291 (the label from -260 to -100). Otherwise they slide back out and are deactivated as
 		// each tween ends.
-		if ( m.maxTurn > ((int)(0)) )
+		if ( m.maxTurn > 0 )
 		{
 			if ( false == this.monster_turn_visible )
 			{
@@ -357,9 +355,9 @@ public class Header : MenuMonoBehaviour
 				MenuMonoBehaviour.SetWidgetActive(this.monster_turn, true);
 				MenuMonoBehaviour.SetWidgetActive(this.mark_monster_turn, true);
 				MenuMonoBehaviour.SetWidgetActive(this.mark_monster_turn_label, true);
-				MenuMonoBehaviour.Animate(MenuMonoBehaviour.EaseOutCubic(MenuMonoBehaviour.Delay(MenuMonoBehaviour.FromX(MenuMonoBehaviour.TweenX(this.monster_turn, 0.4F, (float)(-291)), (float)(-451)), 0.1F)), animated);
-				MenuMonoBehaviour.Animate(MenuMonoBehaviour.EaseOutCubic(MenuMonoBehaviour.Delay(MenuMonoBehaviour.FromX(MenuMonoBehaviour.TweenX(this.mark_monster_turn, 0.4F, (float)(-291)), (float)(-451)), 0.1F)), animated);
-				MenuMonoBehaviour.Animate(MenuMonoBehaviour.EaseOutCubic(MenuMonoBehaviour.FromX(MenuMonoBehaviour.TweenX(this.mark_monster_turn_label, 0.4F, (float)(-100)), (float)(-260))), animated);
+				MenuMonoBehaviour.Animate(MenuMonoBehaviour.EaseOutCubic(MenuMonoBehaviour.Delay(MenuMonoBehaviour.FromX(MenuMonoBehaviour.TweenX(this.monster_turn, 0.4F, -291), -451), 0.1F)), animated);
+				MenuMonoBehaviour.Animate(MenuMonoBehaviour.EaseOutCubic(MenuMonoBehaviour.Delay(MenuMonoBehaviour.FromX(MenuMonoBehaviour.TweenX(this.mark_monster_turn, 0.4F, -291), -451), 0.1F)), animated);
+				MenuMonoBehaviour.Animate(MenuMonoBehaviour.EaseOutCubic(MenuMonoBehaviour.FromX(MenuMonoBehaviour.TweenX(this.mark_monster_turn_label, 0.4F, -100), -260)), animated);
 			}
 		}
 		else
@@ -367,15 +365,15 @@ public class Header : MenuMonoBehaviour
 			if ( this.monster_turn_visible )
 			{
 				this.monster_turn_visible = false;
-				MenuMonoBehaviour.AnimateAndThen(MenuMonoBehaviour.EaseInCubic(MenuMonoBehaviour.FromX(MenuMonoBehaviour.TweenX(this.monster_turn, 0.3F, (float)(-451)), (float)(-291))), animated, new CompilerGenerated.Callable(delegate()
+				MenuMonoBehaviour.AnimateAndThen(MenuMonoBehaviour.EaseInCubic(MenuMonoBehaviour.FromX(MenuMonoBehaviour.TweenX(this.monster_turn, 0.3F, -451), -291)), animated, new CompilerGenerated.Callable(delegate()
 				{
 					MenuMonoBehaviour.SetWidgetActive(this.monster_turn, false);
 				}));
-				MenuMonoBehaviour.AnimateAndThen(MenuMonoBehaviour.EaseInCubic(MenuMonoBehaviour.FromX(MenuMonoBehaviour.TweenX(this.mark_monster_turn, 0.3F, (float)(-451)), (float)(-291))), animated, new CompilerGenerated.Callable(delegate()
+				MenuMonoBehaviour.AnimateAndThen(MenuMonoBehaviour.EaseInCubic(MenuMonoBehaviour.FromX(MenuMonoBehaviour.TweenX(this.mark_monster_turn, 0.3F, -451), -291)), animated, new CompilerGenerated.Callable(delegate()
 				{
 					MenuMonoBehaviour.SetWidgetActive(this.mark_monster_turn, false);
 				}));
-				MenuMonoBehaviour.AnimateAndThen(MenuMonoBehaviour.EaseInCubic(MenuMonoBehaviour.Delay(MenuMonoBehaviour.FromX(MenuMonoBehaviour.TweenX(this.mark_monster_turn_label, 0.3F, (float)(-260)), (float)(-100)), 0.1F)), animated, new CompilerGenerated.Callable(delegate()
+				MenuMonoBehaviour.AnimateAndThen(MenuMonoBehaviour.EaseInCubic(MenuMonoBehaviour.Delay(MenuMonoBehaviour.FromX(MenuMonoBehaviour.TweenX(this.mark_monster_turn_label, 0.3F, -260), -100), 0.1F)), animated, new CompilerGenerated.Callable(delegate()
 				{
 					MenuMonoBehaviour.SetWidgetActive(this.mark_monster_turn_label, false);
 				}));
@@ -387,7 +385,7 @@ public class Header : MenuMonoBehaviour
 	{
 		Header _this;
 		_this = this;
-		_this.update_monster_hp((long)Player.monster.hp);
+		_this.update_monster_hp(Player.monster.hp);
 	}
 	
 	public void update_monster_hp(long hp)
@@ -508,7 +506,7 @@ public class Header : MenuMonoBehaviour
 		
 		public UITweener Invoke()
 		{
-			return MenuMonoBehaviour.EaseOutSine(MenuMonoBehaviour.TweenP(this.owner.monster, 0.25F, (float)(139) + this.state.dx, (float)(-49)));
+			return MenuMonoBehaviour.EaseOutSine(MenuMonoBehaviour.TweenP(this.owner.monster, 0.25F, 139 + this.state.dx, -49));
 		}
 	}
 	

@@ -18,8 +18,8 @@ public class HighScore : MenuMonoBehaviour
 	
 	public void Awake()
 	{
-		this.label = ((UnityEngine.Component)this).GetComponent<UILabel>();
-		this.value_interpolator = ((UnityEngine.Component)this).GetComponent<ValueInterpolator>();
+		this.label = this.GetComponent<UILabel>();
+		this.value_interpolator = this.GetComponent<ValueInterpolator>();
 	}
 	
 	public void Start()
@@ -28,18 +28,18 @@ public class HighScore : MenuMonoBehaviour
 		_this = this;
 		// Start fills the label, sets the target and syncs at once, so the stored score appears
 		// without counting up from 0.
-		_this.OnUpdateValue((long)0);
+		_this.OnUpdateValue(0);
 		_this.Update();
 		this.value_interpolator.SyncNow();
 	}
 
 	public void OnUpdateValue(long val)
 	{
-		this.label.text = ((string)(RuntimeServices.op_Modulus("{0:#,0}", new long[]{val})));
+		this.label.text = RuntimeServices.op_Modulus("{0:#,0}", new long[]{val});
 	}
 
 	public void Update()
 	{
-		this.value_interpolator.destinationValue = ((long)(Player.highScore));
+		this.value_interpolator.destinationValue = Player.highScore;
 	}
 }

@@ -29,7 +29,7 @@ public class HighScoreTitle : MenuMonoBehaviour
 	
 	public void Awake()
 	{
-		this.label = ((UnityEngine.Component)this).GetComponent<UILabel>();
+		this.label = this.GetComponent<UILabel>();
 	}
 	
 	public void Update()
@@ -43,7 +43,7 @@ public class HighScoreTitle : MenuMonoBehaviour
 		this.auth_state = UnityEngine.Social.localUser.authenticated;
 		// A rank of 0 shows the plain heading; otherwise a rank such as 1234 shows as HIGH SCORE
 		// (#1,234).
-		this.label.text = ((int)this.rank) != ((int)(0)) ? ((string)(I18NModule._("HIGH SCORE (#%0)", new object[]{((string)(RuntimeServices.op_Modulus("{0:#,0}", new long[]{this.rank})))}))) : ((string)(I18NModule._("HIGH SCORE")));
+		this.label.text = this.rank != 0 ? I18NModule._("HIGH SCORE (#%0)", new object[]{RuntimeServices.op_Modulus("{0:#,0}", new long[]{this.rank})}) : I18NModule._("HIGH SCORE");
 	}
 	
 	/// <summary>

@@ -54,9 +54,9 @@ public class Lightning : MenuMonoBehaviour
 	public void Blink(float delay)
 	{
 		// After the delay, scales up to 1.4 in 0.1 s, then springs back to 1 over 0.4 s.
-		MenuMonoBehaviour.AnimateAndThen(MenuMonoBehaviour.Delay(MenuMonoBehaviour.EaseOutExpo(MenuMonoBehaviour.TweenS(((UnityEngine.Component)this).gameObject, 0.1F, 1.4F)), delay), true, CompilerGenerated.TweenerCallableAdapter.Adapt(new CompilerGenerated.TweenerCallable(delegate()
+		MenuMonoBehaviour.AnimateAndThen(MenuMonoBehaviour.Delay(MenuMonoBehaviour.EaseOutExpo(MenuMonoBehaviour.TweenS(this.gameObject, 0.1F, 1.4F)), delay), true, CompilerGenerated.TweenerCallableAdapter.Adapt(new CompilerGenerated.TweenerCallable(delegate()
 		{
-			return MenuMonoBehaviour.EaseOutElastic(MenuMonoBehaviour.TweenS(((UnityEngine.Component)this).gameObject, 0.4F, 1F));
+			return MenuMonoBehaviour.EaseOutElastic(MenuMonoBehaviour.TweenS(this.gameObject, 0.4F, 1F));
 		})));
 	}
 }

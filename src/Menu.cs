@@ -52,8 +52,8 @@ public class Menu : MenuMonoBehaviour
 		this.unit_layer_component.unitInfoClickHandler = new CompilerGenerated.UnitCallable(this.unit_info_click_handler);
 		this.unit_layer_component.unitSkillClickHandler = new CompilerGenerated.UnitCallable(this.unit_skill_click_handler);
 		// Puzzle status is initialised for the current stage before the controller is created.
-		PuzzleStatus.Init(Player.stage, ((int)(0)));
-		PuzzleController.Create("collect", ((int)(0)), ((int)(789)), ((int)(640)), ((int)(562)));
+		PuzzleStatus.Init(Player.stage, 0);
+		PuzzleController.Create("collect", 0, 789, 640, 562);
 	}
 	
 	public void Update()
@@ -85,11 +85,11 @@ public class Menu : MenuMonoBehaviour
 		if ( u != null )
 		{
 			cell = this.unit_layer_component.cellAt(position);
-			cell_image = ((UnityEngine.Component)((UnityEngine.Component)cell).gameObject.transform.Find("UnitImage")).transform;
+			cell_image = cell.gameObject.transform.Find("UnitImage").transform;
 			first_position = cell_image.TransformPoint(UnityEngine.Vector3.zero);
 			// Converts the cell image's world position into this menu's local space and lifts it
 			// 72 units, giving the overlay its starting point.
-			first_position = this.transform.InverseTransformPoint(first_position) + new UnityEngine.Vector3((float)(0), (float)(72), (float)(0));
+			first_position = this.transform.InverseTransformPoint(first_position) + new UnityEngine.Vector3(0, 72, 0);
 			o = MenuMonoBehaviour.PresentPuzzleOverlay<PuzzleUnitDetailOverlay>(CompilerGenerated.OverlaySetupCallableAdapter.Adapt(new CompilerGenerated.OverlaySetupCallable(delegate(PuzzleUnitDetailOverlay overlay)
 			{
 				return overlay.Unit(u).Index(position).Master(u.master).FirstPosition(first_position);

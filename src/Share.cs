@@ -13,8 +13,6 @@ public class Share : MenuMonoBehaviour
 
 	public void OnClick()
 	{
-		Share child;
-		child = this;
-		child.Share(((string)(I18NModule._("Let\'s @playMUJO with me! #mujo"))));
+		this.Share(I18NModule._("Let\'s @playMUJO with me! #mujo"));
 	}
 }

@@ -49,9 +49,7 @@ public class ValueInterpolator : MenuMonoBehaviour
 	
 	public void SyncNow()
 	{
-		long value;
-		value = this.destination_value;
-		this.current_value = value;
+		this.current_value = this.destination_value;
 		if ( !(this.is_value_updating) )
 		{
 			this.gameObject.SendMessage("OnUpdateValue", this.currentValue, UnityEngine.SendMessageOptions.DontRequireReceiver);
@@ -61,7 +59,7 @@ public class ValueInterpolator : MenuMonoBehaviour
 	public void Update()
 	{
 		double dest;
-		dest = (double)this.destination_value;
+		dest = this.destination_value;
 		if ( (false == this.is_value_updating) && this.current_value != dest )
 		{
 			this.increase_value = this.increase_val();
@@ -103,7 +101,7 @@ public class ValueInterpolator : MenuMonoBehaviour
 		double ret;
 		double nonzero;
 		double direction;
-		direction = ((double)this.destination_value) - this.current_value;
+		direction = this.destination_value - this.current_value;
 		nonzero = direction >= 0 ? (direction) : -(direction);
 		// Example: target 1000, current 0 and factor 0.03 give a step of 30 per 60 Hz frame, so
 		// the count takes about 34 frames.
