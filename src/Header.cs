@@ -225,17 +225,17 @@ public class Header : MenuMonoBehaviour
 	/// </summary>
 	public void recover()
 	{
-		Header.RecoverState local_rotation;
-		local_rotation = new Header.RecoverState();
+		Header.RecoverState state;
+		state = new Header.RecoverState();
 		// The tilt is copied into the state object because monster_rotation is reset to 0 before
 		// the callbacks run.
-		local_rotation.rotation = this.monster_rotation;
-		if ( local_rotation.rotation != 0 )
+		state.rotation = this.monster_rotation;
+		if ( state.rotation != 0 )
 		{
-			local_rotation.y = this.monster.transform.localPosition.y;
-			MenuMonoBehaviour.AnimateAndThen(MenuMonoBehaviour.EaseInSine(MenuMonoBehaviour.TweenY(this.monster, 0.2F, local_rotation.y - 5)), true, new CompilerGenerated.Callable(new Header.RecoverSettle(local_rotation, this).Invoke));
+			state.y = this.monster.transform.localPosition.y;
+			MenuMonoBehaviour.AnimateAndThen(MenuMonoBehaviour.EaseInSine(MenuMonoBehaviour.TweenY(this.monster, 0.2F, state.y - 5)), true, new CompilerGenerated.Callable(new Header.RecoverSettle(state, this).Invoke));
 			this.monster_rotation = 0;
-			MenuMonoBehaviour.AnimateAndThen(MenuMonoBehaviour.EaseInSine(MenuMonoBehaviour.FromR(MenuMonoBehaviour.TweenR(this.monster, 0.2F, local_rotation.rotation / -3F), local_rotation.rotation)), true, CompilerGenerated.TweenerCallableAdapter.Adapt(new CompilerGenerated.TweenerCallable(new Header.RecoverRotation(local_rotation, this).Invoke)));
+			MenuMonoBehaviour.AnimateAndThen(MenuMonoBehaviour.EaseInSine(MenuMonoBehaviour.FromR(MenuMonoBehaviour.TweenR(this.monster, 0.2F, state.rotation / -3F), state.rotation)), true, CompilerGenerated.TweenerCallableAdapter.Adapt(new CompilerGenerated.TweenerCallable(new Header.RecoverRotation(state, this).Invoke)));
 		}
 		else
 		{

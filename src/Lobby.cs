@@ -153,8 +153,8 @@ public class Lobby : BaconActor {
 
         int i = 0;
         plates = new BaconTexture[n];
-        foreach (object go in all_users) {
-            Hash h = (Hash)go;
+        foreach (object user in all_users) {
+            Hash h = (Hash)user;
 
             int id = RuntimeServices.UnboxInt32(h["id"]);
             string login = h["login"] as string;

@@ -71,15 +71,15 @@ public class ValueInterpolator : MenuMonoBehaviour
 		
 		if ( this.is_value_updating )
 		{
-			double local_new_value;
-			local_new_value = this.increase_val();
+			double new_increase_value;
+			new_increase_value = this.increase_val();
 			// Adopts the freshly computed step only when it is larger in the current direction,
 			// such as when the target is raised mid-animation; otherwise the starting speed is
 			// kept.
-			if ((!(this.increase_value <= 0) && local_new_value > this.increase_value)
-			 || (!(this.increase_value >= 0) && !(local_new_value >= this.increase_value)))
+			if ((!(this.increase_value <= 0) && new_increase_value > this.increase_value)
+			 || (!(this.increase_value >= 0) && !(new_increase_value >= this.increase_value)))
 			{
-				this.increase_value = local_new_value;
+				this.increase_value = new_increase_value;
 			}
 			// Scaling by deltaTime * 60 keeps the speed per second the same at any frame rate.
 			this.current_value += this.increase_value * (UnityEngine.Time.deltaTime * 60d);
@@ -99,13 +99,13 @@ public class ValueInterpolator : MenuMonoBehaviour
 	public double increase_val()
 	{
 		double ret;
-		double nonzero;
+		double distance;
 		double direction;
 		direction = this.destination_value - this.current_value;
-		nonzero = direction >= 0 ? (direction) : -(direction);
+		distance = direction >= 0 ? (direction) : -(direction);
 		// Example: target 1000, current 0 and factor 0.03 give a step of 30 per 60 Hz frame, so
 		// the count takes about 34 frames.
-		ret = (nonzero * this.interpolationFactor);
+		ret = (distance * this.interpolationFactor);
 		ret = ret >= 0.5 ? ret : 0.5;
 
 		return ret * (direction >= 0 ? 1 : -1);
