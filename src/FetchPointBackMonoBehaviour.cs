@@ -37,9 +37,7 @@ public class FetchPointBackMonoBehaviour : MenuMonoBehaviour
 
 	public static void FetchPointBack(CompilerGenerated.IntCallable f)
 	{
-		string local_id;
-		local_id = UnityEngine.SystemInfo.deviceUniqueIdentifier;
-		UtilModule.Log("FetchPointBack: " + local_id);
+		UtilModule.Log("FetchPointBack: " + UnityEngine.SystemInfo.deviceUniqueIdentifier);
 		TapjoyUtil.instance.GetTapPoints(new CompilerGenerated.IntCallable(FetchPointBackMonoBehaviour.on_tap_points));
 	}
 	internal static void on_tap_points(int points)

@@ -7,7 +7,6 @@
  * only, and some of them reset data, change the server index and reload the scene.
  */
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SocialPlatforms.GameCenter;
@@ -130,7 +129,7 @@ public class Lobby : BaconActor {
         // Clears earlier plain objects and the connecting text before the scroller is built.
         BaconPlain.ResetRoot();
         this.DestroyScreenText();
-        int n = ((ICollection)all_users).Count;
+        int n = all_users.Count;
 
         BaconScroller scroller = BaconScroller.Create(BaconScrollType.Vertical);
         float sw = Bacon.screen.width;
@@ -190,10 +189,9 @@ public class Lobby : BaconActor {
             bg.material.color = PLATE_COLOR;
             bg.SetPosition((int)(Bacon.center.x - 40), y, z + 1);
             bg.SetSize(w, v);
-            BaconTexture button = bg;
             // The plate carries the login and user id that event_name_plate reads when the touch
             // ends; is_active is added later by the touch code.
-            button.@params = new Hash {
+            bg.@params = new Hash {
                 { "login",   login },
                 { "user_id", id    },
             };
@@ -300,7 +298,7 @@ public class Lobby : BaconActor {
                 // Wraps the index around the server list, so with 3 servers index 2 goes back to
                 // 0. Reloading the scene makes Start reconnect to the new server.
                 SaveData.server_name_index++;
-                SaveData.server_name_index %= ((ICollection)ServerConnection.servers).Count;
+                SaveData.server_name_index %= ServerConnection.servers.Count;
                 Application.LoadLevel(Application.loadedLevelName);
             }
         });
@@ -384,8 +382,8 @@ public class Lobby : BaconActor {
 
     public void enable_unit_all() {
         // Initializes the player's record for every unit key in the master data.
-        foreach (string key in GameEnv.masterUnits.Keys as IEnumerable) {
-            Player.InitUnit(key as string);
+        foreach (string key in GameEnv.masterUnits.Keys) {
+            Player.InitUnit(key);
         }
     }
 }

@@ -683,7 +683,7 @@ public class MenuMonoBehaviour : MonoBehaviour {
         // with currentLanguage "fr" tries "logo_fr", "logo_en" and "logo", and gives null if none
         // loads.
         Object o = Resources.Load(name + "_" + Player.currentLanguage);
-        return (o != null) ? (o as Object) : ((o = Resources.Load(name + "_en")) != null ? (o as Object) : ((o = Resources.Load(name)) as Object));
+        return (o != null) ? o : ((o = Resources.Load(name + "_en")) != null ? o : Resources.Load(name));
     }
     public static UnityEngine.Object LoadCharacterTexture(string name) {
         // Spaces become underscores. For example, "Red Fox" loads
